@@ -4,7 +4,6 @@ using net.quarania.utils;
 using net.quarania.service;
 using f_in_box__lib;
 using System.Configuration;
-using net.quarania.server;
 using System.Security.Cryptography;
 using System.IO;
 using net.quarania.model;
