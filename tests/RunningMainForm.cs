@@ -15,7 +15,7 @@ using Xunit;
 
 // Runs MainForm the way Program does once the licence check has passed: on an STA thread with
 // Application.Run, with a License built from its XML.
-internal sealed class RunningMainForm : IDisposable
+public sealed class RunningMainForm : IDisposable
 {
 	public static readonly int Port = Convert.ToInt32(ConfigurationSettings.AppSettings["PortNumber"]);
 	public static readonly string LogPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationSettings.AppSettings["LogFile"]);
@@ -70,11 +70,14 @@ internal sealed class RunningMainForm : IDisposable
 	public void WaitUntilListening()
 	{
 		DateTime deadline = DateTime.Now.AddSeconds(40);
-		while (OnUi(() => Field<TcpListener>("tcpListener")) == null)
+		while (!OnUi(() =>
+		{
+			string balloon = FindForm("BalloonWindow")?.Text;
+			if (balloon != null && !Balloons.Contains(balloon)) Balloons.Add(balloon);
+			return Field<TcpListener>("tcpListener") != null;
+		}))
 		{
 			Assert.True(DateTime.Now < deadline, "MainForm did not start listening");
-			string balloon = OnUi(() => FindForm("BalloonWindow"))?.Text;
-			if (balloon != null && !Balloons.Contains(balloon)) Balloons.Add(balloon);
 			Thread.Sleep(100);
 		}
 	}
@@ -88,21 +91,16 @@ internal sealed class RunningMainForm : IDisposable
 	// Waits for the message box that MainForm shows, closes it and returns its text.
 	public string TakeMessageBox()
 	{
-		return TakeMessageBox(Form);
-	}
-
-	public static string TakeMessageBox(Control ui)
-	{
 		DateTime deadline = DateTime.Now.AddSeconds(40);
 		while (true)
 		{
-			string text = (string)ui.Invoke((Func<string>)(() =>
+			string text = OnUi(() =>
 			{
 				Form box = FindForm("MessageBoxForm");
 				if (box == null) return null;
 				box.Close();
 				return (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
-			}));
+			});
 			if (text != null) return text;
 			Assert.True(DateTime.Now < deadline, "No message box was shown");
 			Thread.Sleep(100);
