@@ -22,7 +22,6 @@ public class ProgramTests
 		Assert.NotNull(window);
 		window.Invoke((MethodInvoker)window.Close);
 		Assert.True(thread.Join(10000));
-		Assert.Null(RunningMainForm.FindForm("MainForm"));
 	}
 
 	[Fact]

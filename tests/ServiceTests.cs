@@ -133,7 +133,6 @@ public class ServiceTests : IClassFixture<ServiceTests.Started>
 		app.Form.License = RunningMainForm.NewLicense("EVALUATION", 30);
 		app.Click("aboutStreamCheckerToolStripMenuItem");
 		Assert.Contains("Valid until " + app.Form.License.ExpireTime.ToShortDateString(), app.TakeMessageBox());
-		app.Form.License = RunningMainForm.NewLicense("FULL", 30);
 	}
 
 	// Mono opens no file that is not executable, so here View Logs takes the branch for a log it can't open.
