@@ -14,12 +14,7 @@ public class ProgramTests
 		Thread thread;
 		RunningMainForm.OnNewStaThread(() => 0, out thread, _ => typeof(MainForm).Assembly.EntryPoint.Invoke(null, null));
 		Form window = null;
-		for (int i = 0; i < 200 && window == null; i++)
-		{
-			Thread.Sleep(100);
-			window = RunningMainForm.FindForm("NoLicenseForm");
-		}
-		Assert.NotNull(window);
+		RunningMainForm.WaitFor(() => (window = RunningMainForm.FindForm("NoLicenseForm")) != null, "No no-licence window was shown");
 		window.Invoke((MethodInvoker)window.Close);
 		Assert.True(thread.Join(10000));
 	}
@@ -56,7 +51,7 @@ public class ProgramTests
 		Thread thread;
 		DialogResult result = DialogResult.None;
 		SwfNotFoundForm dialog = RunningMainForm.OnNewStaThread(() => new SwfNotFoundForm(), out thread, f => result = f.ShowDialog());
-		while (!dialog.IsHandleCreated || !dialog.Visible) Thread.Sleep(50);
+		RunningMainForm.WaitFor(() => dialog.IsHandleCreated && dialog.Visible, "The dialog was not shown");
 		string text = (string)dialog.Invoke((Func<string>)(() => dialog.Controls[0].Text));
 		Assert.Contains("SwfPath", text);
 		Assert.Contains("QuaraNia.exe.config", text);

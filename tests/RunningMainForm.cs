@@ -24,9 +24,9 @@ public sealed class RunningMainForm : IDisposable
 	public readonly List<string> Balloons = new List<string>();
 	private readonly Thread thread;
 
-	public RunningMainForm(string licenseType = "FULL")
+	public RunningMainForm()
 	{
-		Form = OnNewStaThread(() => new MainForm(), out thread, form => { form.License = NewLicense(licenseType, 30); Application.Run(form); });
+		Form = OnNewStaThread(() => new MainForm(), out thread, form => { form.License = NewLicense("FULL", 30); Application.Run(form); });
 		while (!Form.IsHandleCreated) Thread.Sleep(50);
 	}
 
@@ -51,6 +51,17 @@ public sealed class RunningMainForm : IDisposable
 		return created;
 	}
 
+	// Polls until done gives true, failing after 40 seconds.
+	public static void WaitFor(Func<bool> done, string failure)
+	{
+		DateTime deadline = DateTime.Now.AddSeconds(40);
+		while (!done())
+		{
+			Assert.True(DateTime.Now < deadline, failure);
+			Thread.Sleep(100);
+		}
+	}
+
 	public T OnUi<T>(Func<T> function)
 	{
 		return (T)Form.Invoke(function);
@@ -69,17 +80,12 @@ public sealed class RunningMainForm : IDisposable
 	// Waits until MainForm listens on the port, noting the balloons it shows meanwhile.
 	public void WaitUntilListening()
 	{
-		DateTime deadline = DateTime.Now.AddSeconds(40);
-		while (!OnUi(() =>
+		WaitFor(() => OnUi(() =>
 		{
 			string balloon = FindForm("BalloonWindow")?.Text;
 			if (balloon != null && !Balloons.Contains(balloon)) Balloons.Add(balloon);
 			return Field<TcpListener>("tcpListener") != null;
-		}))
-		{
-			Assert.True(DateTime.Now < deadline, "MainForm did not start listening");
-			Thread.Sleep(100);
-		}
+		}), "MainForm did not start listening");
 	}
 
 	// Clicks a tray menu item without waiting for the dialog it may open.
@@ -91,20 +97,15 @@ public sealed class RunningMainForm : IDisposable
 	// Waits for the message box that MainForm shows, closes it and returns its text.
 	public string TakeMessageBox()
 	{
-		DateTime deadline = DateTime.Now.AddSeconds(40);
-		while (true)
+		string text = null;
+		WaitFor(() => (text = OnUi(() =>
 		{
-			string text = OnUi(() =>
-			{
-				Form box = FindForm("MessageBoxForm");
-				if (box == null) return null;
-				box.Close();
-				return (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
-			});
-			if (text != null) return text;
-			Assert.True(DateTime.Now < deadline, "No message box was shown");
-			Thread.Sleep(100);
-		}
+			Form box = FindForm("MessageBoxForm");
+			if (box == null) return null;
+			box.Close();
+			return (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+		})) != null, "No message box was shown");
+		return text;
 	}
 
 	public static Form FindForm(string typeName)
