@@ -45,7 +45,10 @@ namespace net.quarania
 
 		private void exitToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			this.tcpListener.Stop();
+			if (this.tcpListener != null)
+			{
+				this.tcpListener.Stop();
+			}
 			this.Close();
 		}
 	
@@ -91,7 +94,7 @@ namespace net.quarania
 					Resources.WELCOME_MSG_TEXT, 
 					ToolTipIcon.Info);
 
-				int port = Convert.ToInt16(ConfigurationSettings.AppSettings[net.quarania.utils.Constants.CONFIG_PORT]);
+				int port = Convert.ToInt32(ConfigurationSettings.AppSettings[net.quarania.utils.Constants.CONFIG_PORT]);
 
 				try
 				{
@@ -102,9 +105,13 @@ namespace net.quarania
 				{
 					LogService.logError("Unable to bind to port " + port, e2);
 					MessageBox.Show("Unable to bind QuaraNia to port " + port + ".  Please check if another process is already listening to that port.");
-					this.tcpListener.Stop();
+					if (this.tcpListener != null)
+					{
+						this.tcpListener.Stop();
+					}
 					this.tcpListener = null;
 					this.Close();
+					return;
 				}
 				
 				this.socketTimer.Start();
@@ -131,7 +138,13 @@ namespace net.quarania
 				try
 				{
 					Byte[] receiveBuffer = new Byte[1024];
-					socket.Receive(receiveBuffer, 1024, SocketFlags.None);
+					int received = 0, count;
+					socket.ReceiveTimeout = 2000;
+					do
+					{
+						received += count = socket.Receive(receiveBuffer, received, 1024 - received, SocketFlags.None);
+					}
+					while (count > 0 && received < 1024 && Encoding.ASCII.GetString(receiveBuffer).IndexOf("HTTP", 1) == -1);
 
 					string receiveString = Encoding.ASCII.GetString(receiveBuffer);
 
@@ -172,11 +185,12 @@ namespace net.quarania
 					}
 
 					string requestParameters = requestUri.Substring(requestUri.IndexOf(Constants.HTTP_REQUEST_PARAM_DELIMETER) + 1);
-					string[] pairs = requestParameters.Split(new char[] { '&', '=' });
-					for (int i = 0; i < pairs.Length; i += 2)
+					string[] pairs = requestParameters.Split(new char[] { '&' });
+					for (int i = 0; i < pairs.Length; i++)
 					{
-						string key = pairs[i];
-						string val = pairs[i+1];
+						string[] pair = pairs[i].Split(new char[] { '=' }, 2);
+						string key = pair[0];
+						string val = pair.Length > 1 ? pair[1] : "";
 
 						if (key.ToLower().Equals(Constants.REQUEST_PARAMETER_URL))
 						{
@@ -210,7 +224,7 @@ namespace net.quarania
 					LogService.logError("Exception while trying to perform test was raised.", e2);
 					try
 					{
-						if (socket.Connected)
+						if (socket != null)
 						{
 							socket.Close();
 							socket = null;

@@ -90,8 +90,11 @@ namespace net.quarania
 
 		private void SwfForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
-			e.Cancel = true;
-			this.WindowState = FormWindowState.Minimized;
+			if (e.CloseReason == CloseReason.UserClosing)
+			{
+				e.Cancel = true;
+				this.WindowState = FormWindowState.Minimized;
+			}
 		}
 
 		public bool isTestFormIdle()

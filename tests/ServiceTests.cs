@@ -104,8 +104,13 @@ public class ServiceTests : IClassFixture<ServiceTests.Started>
 	}
 
 	[Fact]
-	public void CheckRefusesOtherMethodsPathsMissingParametersAndBusyTimes()
+	public void CheckRefusesOtherMethodsPathsMissingParametersSilentClientsAndBusyTimes()
 	{
+		using (TcpClient silent = new TcpClient("127.0.0.1", RunningMainForm.Port))
+		{
+			Assert.StartsWith("HTTP/1.1 404", RunningMainForm.Get("GET /other HTTP/1.1"));
+			Assert.Equal(0, silent.GetStream().Read(new byte[1], 0, 1));
+		}
 		Assert.StartsWith("HTTP/1.1 405", RunningMainForm.Get("POST /check?url=file:///x&time=1 HTTP/1.1"));
 		Assert.StartsWith("HTTP/1.1 404", RunningMainForm.Get("GET /other?url=file:///x&time=1 HTTP/1.1"));
 		Assert.StartsWith("HTTP/1.1 404", RunningMainForm.Get("GET /check HTTP/1.1"));

@@ -1,5 +1,6 @@
 using System.Net;
 using System.Net.Sockets;
+using System.Windows.Forms;
 using Xunit;
 
 public class StartStopTests
@@ -28,10 +29,31 @@ public class StartStopTests
 	{
 		using (RunningMainForm app = new RunningMainForm())
 		{
+			app.Click("exitToolStripMenuItem");
+			Assert.True(app.WaitForExit(), "Exit before listening did not close the program");
+		}
+		using (RunningMainForm app = new RunningMainForm())
+		{
 			app.WaitUntilListening();
 			app.Click("exitToolStripMenuItem");
 			Assert.True(app.WaitForExit());
 			Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", RunningMainForm.Port));
+		}
+	}
+
+	// Application.Exit closes every form with its own close reason, as Windows does at shutdown or logoff;
+	// the process's end, not Exit, releases the port then.
+	[Fact]
+	public void ApplicationExitClosesAShownTestWindow()
+	{
+		using (RunningMainForm app = new RunningMainForm())
+		{
+			app.WaitUntilListening();
+			app.OnUi(() => { app.TestForms[0].Show(); return 0; });
+			app.Form.BeginInvoke((MethodInvoker)Application.Exit);
+			Assert.True(app.WaitForExit());
+			Assert.True(app.TestForms[0].IsDisposed);
+			app.Field<TcpListener>("tcpListener").Stop();
 		}
 	}
 }
