@@ -142,12 +142,14 @@ public sealed class RunningMainForm : IDisposable
 		}
 	}
 
+	// Stops the listener even when the program has ended: only the process's end releases it after Application.Exit.
 	public void Dispose()
 	{
 		if (thread.IsAlive)
 		{
-			Form.Invoke((MethodInvoker)(() => { Field<TcpListener>("tcpListener")?.Stop(); Form.Close(); }));
+			Form.Invoke((MethodInvoker)Form.Close);
 			thread.Join(10000);
 		}
+		Field<TcpListener>("tcpListener")?.Stop();
 	}
 }

@@ -41,8 +41,7 @@ public class StartStopTests
 		}
 	}
 
-	// Application.Exit closes every form with its own close reason, as Windows does at shutdown or logoff;
-	// the process's end, not Exit, releases the port then.
+	// Application.Exit closes every form with its own close reason, as Windows does at shutdown or logoff.
 	[Fact]
 	public void ApplicationExitClosesAShownTestWindow()
 	{
@@ -53,7 +52,6 @@ public class StartStopTests
 			app.Form.BeginInvoke((MethodInvoker)Application.Exit);
 			Assert.True(app.WaitForExit());
 			Assert.True(app.TestForms[0].IsDisposed);
-			app.Field<TcpListener>("tcpListener").Stop();
 		}
 	}
 }
