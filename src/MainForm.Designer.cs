@@ -10,10 +10,10 @@ namespace net.quarania
         private System.ComponentModel.IContainer components = null;
 		private System.Windows.Forms.NotifyIcon notifyIcon1;
 		private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
-		private System.Windows.Forms.ToolStripMenuItem testToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem viewLogsToolStripMenuItem;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
 		private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem aboutStreamCheckerToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem aboutQuaraNiaToolStripMenuItem;
 		private System.Net.Sockets.TcpListener tcpListener;
 		private System.Windows.Forms.Timer initializeTimer;
 		private System.Windows.Forms.Timer socketTimer;
@@ -43,9 +43,9 @@ namespace net.quarania
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
 			this.notifyIcon1 = new System.Windows.Forms.NotifyIcon(this.components);
 			this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
-			this.testToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.viewLogsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
-			this.aboutStreamCheckerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.aboutQuaraNiaToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.contextMenuStrip1.SuspendLayout();
 			this.SuspendLayout();
@@ -60,33 +60,33 @@ namespace net.quarania
 			// contextMenuStrip1
 			// 
 			this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-																								this.testToolStripMenuItem,
+																								this.viewLogsToolStripMenuItem,
 																								this.toolStripSeparator1,
-																								this.aboutStreamCheckerToolStripMenuItem,
+																								this.aboutQuaraNiaToolStripMenuItem,
 																								this.exitToolStripMenuItem});
 			this.contextMenuStrip1.Name = "contextMenuStrip1";
 			this.contextMenuStrip1.Size = new System.Drawing.Size(177, 76);
 			// 
-			// testToolStripMenuItem
+			// viewLogsToolStripMenuItem
 			// 
-			this.testToolStripMenuItem.Image = global::net.quarania.Properties.Resources.Gif_History;
-			this.testToolStripMenuItem.Name = "testToolStripMenuItem";
-			this.testToolStripMenuItem.Size = new System.Drawing.Size(176, 22);
-			this.testToolStripMenuItem.Text = "View &Logs";
-			this.testToolStripMenuItem.Click += new System.EventHandler(this.testToolStripMenuItem_Click);
+			this.viewLogsToolStripMenuItem.Image = global::net.quarania.Properties.Resources.Gif_History;
+			this.viewLogsToolStripMenuItem.Name = "viewLogsToolStripMenuItem";
+			this.viewLogsToolStripMenuItem.Size = new System.Drawing.Size(176, 22);
+			this.viewLogsToolStripMenuItem.Text = "View &Logs";
+			this.viewLogsToolStripMenuItem.Click += new System.EventHandler(this.viewLogsToolStripMenuItem_Click);
 			// 
 			// toolStripSeparator1
 			// 
 			this.toolStripSeparator1.Name = "toolStripSeparator1";
 			this.toolStripSeparator1.Size = new System.Drawing.Size(173, 6);
 			// 
-			// aboutStreamCheckerToolStripMenuItem
+			// aboutQuaraNiaToolStripMenuItem
 			// 
-			this.aboutStreamCheckerToolStripMenuItem.Image = global::net.quarania.Properties.Resources.Gif_Info;
-			this.aboutStreamCheckerToolStripMenuItem.Name = "aboutStreamCheckerToolStripMenuItem";
-			this.aboutStreamCheckerToolStripMenuItem.Size = new System.Drawing.Size(176, 22);
-			this.aboutStreamCheckerToolStripMenuItem.Text = "&About QuaraNia";
-			this.aboutStreamCheckerToolStripMenuItem.Click += new System.EventHandler(this.aboutQuaraNiaToolStripMenuItem_Click);
+			this.aboutQuaraNiaToolStripMenuItem.Image = global::net.quarania.Properties.Resources.Gif_Info;
+			this.aboutQuaraNiaToolStripMenuItem.Name = "aboutQuaraNiaToolStripMenuItem";
+			this.aboutQuaraNiaToolStripMenuItem.Size = new System.Drawing.Size(176, 22);
+			this.aboutQuaraNiaToolStripMenuItem.Text = "&About QuaraNia";
+			this.aboutQuaraNiaToolStripMenuItem.Click += new System.EventHandler(this.aboutQuaraNiaToolStripMenuItem_Click);
 			// 
 			// exitToolStripMenuItem
 			// 

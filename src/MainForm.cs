@@ -275,7 +275,7 @@ namespace net.quarania
 		}
 		#endregion
 
-		private void testToolStripMenuItem_Click(object sender, System.EventArgs e)
+		private void viewLogsToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
 			try
 			{

@@ -130,13 +130,13 @@ public class ServiceTests : IClassFixture<ServiceTests.Started>
 	[Fact]
 	public void AboutShowsVersionAndRegistration()
 	{
-		app.Click("aboutStreamCheckerToolStripMenuItem");
+		app.Click("aboutQuaraNiaToolStripMenuItem");
 		string full = app.TakeMessageBox();
 		Assert.Contains("QuaraNia Version " + typeof(MainForm).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion, full);
 		Assert.Contains("Number of Licenses: 3", full);
 
 		app.Form.License = RunningMainForm.NewLicense("EVALUATION", 30);
-		app.Click("aboutStreamCheckerToolStripMenuItem");
+		app.Click("aboutQuaraNiaToolStripMenuItem");
 		Assert.Contains("Valid until " + app.Form.License.ExpireTime.ToShortDateString(), app.TakeMessageBox());
 	}
 
@@ -144,7 +144,7 @@ public class ServiceTests : IClassFixture<ServiceTests.Started>
 	[Fact]
 	public void ViewLogsSaysWhenItCannotOpenTheLogFile()
 	{
-		app.Click("testToolStripMenuItem");
+		app.Click("viewLogsToolStripMenuItem");
 		Assert.Equal("Unable to open log file." + ConfigurationSettings.AppSettings["LogFile"], app.TakeMessageBox());
 	}
 
