@@ -208,7 +208,7 @@ namespace net.quarania
 						LogService.logDebug("Starting to test [" + url + "] for the duration " + testDuration + "s.");
 						form.setSocket(ref socket);
 						form.startPlaying(url, testDuration, ConfigurationSettings.AppSettings[net.quarania.utils.Constants.CONFIG_MUTE].Equals("Y"));
-						form.WindowState = ConfigurationSettings.AppSettings[net.quarania.utils.Constants.CONFIG_MINIMIZED].Equals("Y") ? FormWindowState.Minimized : FormWindowState.Normal;;
+						form.WindowState = ConfigurationSettings.AppSettings[net.quarania.utils.Constants.CONFIG_MINIMIZED].Equals("Y") ? FormWindowState.Minimized : FormWindowState.Normal;
 						form.Show();
 					}
 					else
@@ -294,7 +294,7 @@ namespace net.quarania
 			this.notifyIcon1.ShowBalloonTip(
 				Constants.TIMEOUT_BALLOON, 
 				Resources.INITIALIZATION_MSG_TITLE, 
-				Resources.INITIAZLIATION_MSG_TEXT, 
+				Resources.INITIALIZATION_MSG_TEXT, 
 				ToolTipIcon.Info);
 
 			this.Hide();

@@ -49,7 +49,7 @@ public class ServiceTests : IClassFixture<ServiceTests.Started>
 	[Fact]
 	public void StartLoadsEveryTestWindowThenWelcomesAndListens()
 	{
-		Assert.Equal(new[] { Resources.INITIAZLIATION_MSG_TEXT, Resources.WELCOME_MSG_TEXT }, app.Balloons);
+		Assert.Equal(new[] { Resources.INITIALIZATION_MSG_TEXT, Resources.WELCOME_MSG_TEXT }, app.Balloons);
 		Assert.Equal(Convert.ToInt32(ConfigurationSettings.AppSettings["NumOfTestForms"]), app.TestForms.Count);
 		Assert.All(app.TestForms, form => Assert.True(app.OnUi(form.isTestFormInitialized)));
 		Assert.True(Listening());

@@ -13,7 +13,7 @@ namespace net.quarania.utils
 		{
 		}
 
-		#region SendReponseAndClose
+		#region SendResponseAndClose
 		////
 		// SendResponseAndClose
 		////
