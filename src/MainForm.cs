@@ -94,7 +94,7 @@ namespace net.quarania
 					Resources.WELCOME_MSG_TEXT, 
 					ToolTipIcon.Info);
 
-				int port = Convert.ToInt32(ConfigurationSettings.AppSettings[net.quarania.utils.Constants.CONFIG_PORT]);
+				int port = Convert.ToInt32(ConfigurationSettings.AppSettings[Constants.CONFIG_PORT]);
 
 				try
 				{
@@ -207,8 +207,8 @@ namespace net.quarania
 					{
 						LogService.logDebug("Starting to test [" + url + "] for the duration " + testDuration + "s.");
 						form.setSocket(ref socket);
-						form.startPlaying(url, testDuration, ConfigurationSettings.AppSettings[net.quarania.utils.Constants.CONFIG_MUTE].Equals("Y"));
-						form.WindowState = ConfigurationSettings.AppSettings[net.quarania.utils.Constants.CONFIG_MINIMIZED].Equals("Y") ? FormWindowState.Minimized : FormWindowState.Normal;
+						form.startPlaying(url, testDuration, ConfigurationSettings.AppSettings[Constants.CONFIG_MUTE].Equals("Y"));
+						form.WindowState = ConfigurationSettings.AppSettings[Constants.CONFIG_MINIMIZED].Equals("Y") ? FormWindowState.Minimized : FormWindowState.Normal;
 						form.Show();
 					}
 					else
@@ -265,7 +265,7 @@ namespace net.quarania
 						" - " +
 						testForm.ResultMessage;
 					LogService.logInfo(input);
-					net.quarania.utils.SocketUtility.SendResponseAndClose(testForm.ResultCode, testForm.ResultMessage, ref socket);
+					SocketUtility.SendResponseAndClose(testForm.ResultCode, testForm.ResultMessage, ref socket);
 					testForm.stopPlaying();
 					testForm.Hide();
 					testForm.initialize();
@@ -300,11 +300,11 @@ namespace net.quarania
 			this.Hide();
 			this.Visible = false;
 
-			int numTestForms = Convert.ToInt16(ConfigurationSettings.AppSettings[net.quarania.utils.Constants.CONFIG_NUM_TEST_FORMS]);
+			int numTestForms = Convert.ToInt16(ConfigurationSettings.AppSettings[Constants.CONFIG_NUM_TEST_FORMS]);
 			for(int i = 0 ; i < numTestForms ; i++)
 			{
 				SwfForm form = new SwfForm();
-				form.WindowState = ConfigurationSettings.AppSettings[net.quarania.utils.Constants.CONFIG_MINIMIZED].Equals("Y") ? FormWindowState.Minimized : FormWindowState.Normal;
+				form.WindowState = ConfigurationSettings.AppSettings[Constants.CONFIG_MINIMIZED].Equals("Y") ? FormWindowState.Minimized : FormWindowState.Normal;
 				form.Hide();
 				this.forms.Add(form);
 			}
@@ -333,7 +333,7 @@ namespace net.quarania
 			}
 
 			MessageBox.Show(
-				net.quarania.utils.Constants.HELP_ABOUT + licenseInfo,
+				Constants.HELP_ABOUT + licenseInfo,
 				"Registration Information",
 				MessageBoxButtons.OK, 
 				MessageBoxIcon.Information);

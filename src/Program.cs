@@ -16,8 +16,7 @@ namespace net.quarania {
         [STAThread]
         static void Main() {
             // Make sure flash is installed first
-            bool isFlashInstalled = f_in_box__lib.Global.IsFlashInstalled;
-            if (!isFlashInstalled) {
+            if (!Global.IsFlashInstalled) {
                 MessageBox.Show("Oops! Flash Player is needed to use QuaraNia.  Please download this from http://get.adobe.com/flashplayer/");
                 LogService.logError("Flash player was not found, aborting.  Please install Flash and try again.");
                 return;

@@ -21,7 +21,7 @@ namespace net.quarania
 		private DateTime timeToStop = DateTime.Now;
 
 		private Socket socket = null; 
-		private Flash.External.ExternalInterfaceProxy proxy = null;
+		private ExternalInterfaceProxy proxy = null;
 		
 		private string url = null;
 		private int resultCode;
@@ -76,7 +76,7 @@ namespace net.quarania
 
 			this.proxy = new ExternalInterfaceProxy(this.axShockwaveFlash1);
 
-			this.axShockwaveFlash1.LoadMovie(0, ConfigurationSettings.AppSettings[net.quarania.utils.Constants.CONFIG_SWF_PATH]);
+			this.axShockwaveFlash1.LoadMovie(0, ConfigurationSettings.AppSettings[Constants.CONFIG_SWF_PATH]);
 		}
 
 		public void initialize()
